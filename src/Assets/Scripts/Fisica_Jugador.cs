@@ -1,0 +1,165 @@
+using System.Collections;
+using UnityEngine;
+
+public class Fisica_Jugador : MonoBehaviour
+{
+  public bool es_vulnerable = true;
+  public LayerMask layers;
+  public bool colision_a_derecha;
+  public float direccion_h;
+  [HideInInspector]
+  public bool grounded;
+  [HideInInspector]
+  public bool wall_jump;
+  [HideInInspector]
+  public bool stop;
+  private int divisiones_en_x = 3;
+  private int divisiones_en_y = 12;
+  private Jugador_Control jugador;
+  private Animator anim;
+  private Ray2D ray;
+  private RaycastHit2D hit;
+  public int num_player;
+  private float escala_inicial;
+
+  private void Start()
+  {
+    this.StartCoroutine("player_blink");
+    this.anim = this.GetComponent<Animator>();
+    this.escala_inicial = this.transform.localScale.x;
+    this.es_vulnerable = true;
+    this.jugador = this.GetComponent<Jugador_Control>();
+  }
+
+  private void OnCollisionEnter2D(Collision2D col)
+  {
+    if (col.gameObject.tag == "Coleccionable" && (Object) col.transform.parent != (Object) null)
+    {
+      Object.Destroy((Object) col.transform.parent.gameObject);
+      if (this.num_player == 1)
+        Jugador_Control.puntaje_1 += 3;
+      if (this.num_player == 2)
+        Jugador_Control.puntaje_2 += 3;
+      int modoDisparo = this.GetComponent<ControlArma>().modo_disparo;
+      this.GetComponent<ControlArma>().modo_disparo = Random.Range(1, 5);
+      if (this.GetComponent<ControlArma>().modo_disparo == modoDisparo)
+        this.GetComponent<ControlArma>().modo_disparo = 1;
+      this.GetComponent<ControlArma>().Asignar_Arma();
+    }
+    if (this.num_player == 0 || !(col.gameObject.tag == "Malo") || (!this.es_vulnerable || this.jugador.vida <= 0))
+      return;
+    --this.jugador.vida;
+    if (this.jugador.vida == 0)
+    {
+      if (this.num_player == 1)
+      {
+        Object.Destroy((Object) this.gameObject);
+        Generador_Malos.murio_jugador_1 = true;
+      }
+      if (this.num_player == 2)
+      {
+        Object.Destroy((Object) this.gameObject);
+        Generador_Malos.murio_jugador_2 = true;
+      }
+    }
+    this.rigidbody2D.velocity += new Vector2(col.gameObject.GetComponent<Fisica_Jugador>().direccion_h * -3f, 5f);
+    this.StartCoroutine("player_blink");
+    this.es_vulnerable = false;
+  }
+
+  private IEnumerator player_blink()
+  {
+    if (this.num_player == 1)
+    {
+      Physics2D.IgnoreLayerCollision(10, 14, true);
+      Physics2D.IgnoreLayerCollision(10, 15, true);
+    }
+    else
+    {
+      Physics2D.IgnoreLayerCollision(11, 14, true);
+      Physics2D.IgnoreLayerCollision(11, 15, true);
+    }
+    for (int index = 0; index < 10; ++index)
+    {
+      this.renderer.enabled = !this.renderer.enabled;
+      yield return new WaitForSeconds(0.05f);
+    }
+    this.es_vulnerable = true;
+    if (this.num_player == 1)
+      Physics2D.IgnoreLayerCollision(10, 14, false);
+    else
+      Physics2D.IgnoreLayerCollision(11, 15, false);
+  }
+
+  private void Update()
+  {
+    if (this.grounded)
+    {
+      this.anim.SetBool("Grounded", true);
+      this.anim.SetBool("Salto", false);
+      this.anim.SetBool("Cayendo", false);
+    }
+    else
+    {
+      this.anim.SetBool("Grounded", false);
+      if ((double) this.rigidbody2D.velocity.y < 0.0)
+        this.anim.SetBool("Cayendo", true);
+      if ((double) this.rigidbody2D.velocity.y > 0.0)
+        this.anim.SetBool("Salto", true);
+    }
+    if ((double) this.rigidbody2D.velocity.x > 0.0 || (double) this.rigidbody2D.velocity.y < 0.0)
+      this.anim.SetBool("Caminando", true);
+    else
+      this.anim.SetBool("Caminando", false);
+    this.Flip();
+    if ((double) this.jugador.input_x > 0.0)
+      this.direccion_h = 1f;
+    else if ((double) this.jugador.input_x < 0.0)
+      this.direccion_h = -1f;
+    float x = this.transform.position.x;
+    float y = this.transform.position.y;
+    this.grounded = false;
+    for (int index = 0; index < this.divisiones_en_x; ++index)
+    {
+      float num1 = x - 0.4f + 0.4f * (float) index;
+      float num2 = y - 1.2f;
+      this.ray = new Ray2D(new Vector2(num1, num2), new Vector2(0.0f, -1f));
+      Debug.DrawRay((Vector3) this.ray.origin, (Vector3) (this.ray.direction * 0.25f));
+      if ((bool) Physics2D.Raycast(this.ray.origin, this.ray.direction, 0.25f, (int) this.layers))
+        this.grounded = true;
+    }
+    this.stop = false;
+    this.wall_jump = false;
+    for (int index = 0; index < this.divisiones_en_y; ++index)
+    {
+      float num1 = this.direccion_h;
+      float num2 = x + 1f * num1;
+      float num3 = y - 1f + 0.2f * (float) index;
+      this.ray = new Ray2D(new Vector2(num2, num3), new Vector2(num1, 0.0f));
+      Debug.DrawRay((Vector3) this.ray.origin, (Vector3) (this.ray.direction * 0.2f));
+      if ((bool) Physics2D.Raycast(this.ray.origin, this.ray.direction, 0.2f, (int) this.layers))
+      {
+        this.wall_jump = this.grounded ? false : true;
+        this.colision_a_derecha = (double) Mathf.Sign(num1) > 0.0;
+        this.stop = true;
+      }
+    }
+    if (this.grounded || this.stop)
+      return;
+    Vector3 velocity = (Vector3) this.rigidbody2D.velocity;
+    Vector3 origin = (Vector3) new Vector2(x + 0.4f * Mathf.Sign(velocity.x), y + 0.4f * Mathf.Sign(velocity.y));
+    this.ray = new Ray2D((Vector2) origin, (Vector2) velocity.normalized);
+    Debug.DrawRay((Vector3) this.ray.origin, (Vector3) (this.ray.direction * 0.1f));
+    if (!(bool) Physics2D.Raycast(this.ray.origin, this.ray.direction, 0.1f, (int) this.layers))
+      return;
+    this.grounded = true;
+  }
+
+  private void Flip()
+  {
+    if ((double) this.direccion_h == 1.0)
+      this.transform.localScale = (Vector3) new Vector2(this.escala_inicial, this.transform.localScale.y);
+    else
+      this.transform.localScale = (Vector3) new Vector2(-this.escala_inicial, this.transform.localScale.y);
+  }
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class Generador_Malos : MonoBehaviour
+{
+  public static bool murio_jugador_1;
+  public static bool murio_jugador_2;
+  public GameObject malo;
+  public GameObject jug_1;
+  public GameObject jug_2;
+  public int direccion;
+  public float tiempo_generacion;
+  private float tiempo;
+  private int contador_bichos;
+
+  private void Update()
+  {
+    if ((double) this.tiempo > (double) this.tiempo_generacion)
+    {
+      this.tiempo = 0.0f;
+      this.CrearChobi();
+    }
+    if (!Generador_Malos.murio_jugador_1 && !Generador_Malos.murio_jugador_2)
+      return;
+    this.Respawn();
+  }
+
+  private void Respawn()
+  {
+    if (Generador_Malos.murio_jugador_1)
+    {
+      Generador_Malos.murio_jugador_1 = false;
+      GameObject gameObject = Object.Instantiate((Object) this.jug_1, (Vector3) new Vector2(this.transform.position.x + 10f, this.transform.position.y), Quaternion.identity) as GameObject;
+      GameObject.Find("Camera_P1").GetComponent<Seguimiento_Camara>().setTarget(gameObject.transform);
+      gameObject.name = "Jugador1";
+    }
+    if (!Generador_Malos.murio_jugador_2)
+      return;
+    Generador_Malos.murio_jugador_2 = false;
+    GameObject gameObject1 = Object.Instantiate((Object) this.jug_2, (Vector3) new Vector2(this.transform.position.x + 10f, this.transform.position.y), Quaternion.identity) as GameObject;
+    GameObject.Find("Camera_P2").GetComponent<Seguimiento_Camara>().setTarget(gameObject1.transform);
+    gameObject1.name = "Jugador2";
+  }
+
+  private void FixedUpdate()
+  {
+    this.tiempo += Time.deltaTime;
+  }
+
+  private void CrearChobi()
+  {
+    ++this.contador_bichos;
+    Object.Instantiate((Object) this.malo, this.transform.position, Quaternion.identity);
+    if ((double) this.tiempo_generacion <= 2.0 || this.contador_bichos % 2 != 0)
+      return;
+    --this.tiempo_generacion;
+  }
+}

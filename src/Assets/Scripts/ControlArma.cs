@@ -220,6 +220,7 @@ public class ControlArma : MonoBehaviour {
 									Jugador_Control.puntaje_1 -= 2;
 								}
 							}
+							break;
 						}
 					}	
 				}

@@ -176,6 +176,7 @@ public static class Escenas {
 		cuerpo.AddComponent<LineRenderer>();
 		Fisica_Jugador fisica = cuerpo.AddComponent<Fisica_Jugador>();
 		fisica.num_player = num;
+		fisica.direccion_h = num == 2 ? -1 : 1; // mirando al centro
 		fisica.layers = 1 << capa_piso;
 		Jugador_Control control = cuerpo.AddComponent<Jugador_Control>();
 		control.num_player = num;

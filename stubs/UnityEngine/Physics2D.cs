@@ -57,7 +57,7 @@ namespace UnityEngine {
 	public static class Physics2D {
 		public static Vector2 gravity = new Vector2(0, -9.81f);
 		// What the resting bodies keep of their sideways speed each step.
-		public static float friction = 0.8f;
+		const float friction = 0.8f;
 		static readonly bool[,] ignored = new bool[32, 32];
 		static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 

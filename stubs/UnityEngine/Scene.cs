@@ -113,7 +113,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Coroutine {
+	internal class Coroutine {
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		double resumeTime;

@@ -10,7 +10,7 @@ namespace UnityEngine {
 	internal static class Scene {
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<GameObject> pending = new List<GameObject>();
-		internal static List<Coroutine> routines = new List<Coroutine>();
+		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		internal static List<BoxCollider2D> colliders;
 		internal static int nextLevel = -1;
 		static double fixedTime;

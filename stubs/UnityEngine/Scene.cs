@@ -73,11 +73,12 @@ namespace UnityEngine {
 
 		// Start comes before a behaviour's first FixedUpdate or Update.
 		static void Call(string message) {
-			foreach (MonoBehaviour b in All<MonoBehaviour>().Where(b => !b.started)) {
+			List<MonoBehaviour> behaviours = All<MonoBehaviour>();
+			foreach (MonoBehaviour b in behaviours.Where(b => !b.started)) {
 				b.started = true;
 				Send(b, "Start");
 			}
-			foreach (MonoBehaviour b in All<MonoBehaviour>()) if (b.started && b.alive) Send(b, message);
+			foreach (MonoBehaviour b in behaviours) if (b.alive) Send(b, message);
 		}
 
 		internal static void DestroyPending() {

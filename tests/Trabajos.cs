@@ -288,12 +288,14 @@ public class Trabajos : Partida {
 		Arena();
 		GameObject jugador = Jugador(2);
 		Transform camara = GameObject.Find("Camera_P2").transform;
+		float inicio = camara.position.x;
 		Poner(jugador, 30);
 		Correr(3);
 		Assert.Equal(jugador.transform.position.x, camara.position.x, 1);
 		Assert.Equal(jugador.transform.position.y, camara.position.y, 1);
-		Assert.NotEqual(0, GameObject.Find("Fondo_1_2").transform.position.x);
-		Assert.NotEqual(0, GameObject.Find("Fondo_2_2").transform.position.x);
-		Assert.NotEqual(0, GameObject.Find("Fondo_3_2").transform.position.x);
+		float recorrido = camara.position.x - inicio; // los fondos lo siguen, más lento cuanto más lejos
+		Assert.Equal(recorrido / 20, GameObject.Find("Fondo_1_2").transform.position.x, 3);
+		Assert.Equal(recorrido / 40, GameObject.Find("Fondo_2_2").transform.position.x, 3);
+		Assert.Equal(recorrido / 80, GameObject.Find("Fondo_3_2").transform.position.x, 3);
 	}
 }

@@ -37,9 +37,9 @@ public class Seguimiento_Camara : MonoBehaviour {
 			
 			if(camara)
 			{
-				fondo_1.transform.position = new Vector2((fondo_1.transform.position.x - posicion_inicial_camara.x)/offset, (fondo_1.transform.position.y + posicion_inicial_camara.y)/offset);
-				fondo_2.transform.position = new Vector2((fondo_2.transform.position.x - posicion_inicial_camara.x)/offset*0.5f, (fondo_2.transform.position.y + posicion_inicial_camara.y)/offset*0.5f);
-				fondo_3.transform.position = new Vector2((fondo_3.transform.position.x - posicion_inicial_camara.x)/offset*0.25f, (fondo_3.transform.position.y + posicion_inicial_camara.y)/offset*0.25f);
+				fondo_1.transform.position = new Vector2((transform.position.x - posicion_inicial_camara.x)/offset, (transform.position.y + posicion_inicial_camara.y)/offset);
+				fondo_2.transform.position = new Vector2((transform.position.x - posicion_inicial_camara.x)/offset*0.5f, (transform.position.y + posicion_inicial_camara.y)/offset*0.5f);
+				fondo_3.transform.position = new Vector2((transform.position.x - posicion_inicial_camara.x)/offset*0.25f, (transform.position.y + posicion_inicial_camara.y)/offset*0.25f);
 			}
 		}
 	}

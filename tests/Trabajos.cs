@@ -84,9 +84,14 @@ public class Trabajos : Partida {
 		Arena();
 		GameObject jugador = Jugador(1);
 		Animator animador = jugador.GetComponent<Animator>();
-		Poner(jugador, 20);
+		Poner(jugador, 21, piso + 2); // cae derecho: no camina
 		Correr(0.1f);
+		Assert.False(animador.GetBool("Caminando"));
+		Correr(0.5f);
 		Assert.True(jugador.GetComponent<Fisica_Jugador>().grounded);
+		Input.SetAxis("Horizontal1", -1);
+		Correr(0.1f);
+		Assert.True(animador.GetBool("Caminando"));
 		Input.SetAxis("Horizontal1", 1);
 		Correr(0.3f);
 		Assert.True(jugador.transform.position.x > 21.5f);

@@ -107,7 +107,7 @@ public class Fisica_Jugador : MonoBehaviour
       if ((double) this.rigidbody2D.velocity.y > 0.0)
         this.anim.SetBool("Salto", true);
     }
-    if ((double) this.rigidbody2D.velocity.x > 0.0 || (double) this.rigidbody2D.velocity.y < 0.0)
+    if ((double) this.rigidbody2D.velocity.x > 0.0 || (double) this.rigidbody2D.velocity.x < 0.0)
       this.anim.SetBool("Caminando", true);
     else
       this.anim.SetBool("Caminando", false);

@@ -232,9 +232,12 @@ public class Trabajos : Partida {
 		Jugador_Control control = jugador.GetComponent<Jugador_Control>();
 		Fisica_Jugador fisica = jugador.GetComponent<Fisica_Jugador>();
 		Poner(jugador, 21);
+		Poner(Jugador(2), 24); // el jugador 2 toca el otro cuerpo del malo recién salido
 		GameObject malo = Malo(22.5f);
 		Correr(0.1f);
 		Assert.Equal(2, control.vida);
+		Assert.Equal(2, Jugador(2).GetComponent<Jugador_Control>().vida);
+		Poner(Jugador(2), 46.5f, -6); // lejos del malo
 		Assert.False(fisica.es_vulnerable);
 		Assert.True(jugador.rigidbody2D.velocity.y > 0);
 		Poner(jugador, 21);

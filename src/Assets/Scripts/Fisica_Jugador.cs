@@ -74,7 +74,7 @@ public class Fisica_Jugador : MonoBehaviour
       Physics2D.IgnoreLayerCollision(10, 14, true);
       Physics2D.IgnoreLayerCollision(10, 15, true);
     }
-    else
+    else if (this.num_player == 2)
     {
       Physics2D.IgnoreLayerCollision(11, 14, true);
       Physics2D.IgnoreLayerCollision(11, 15, true);
@@ -87,7 +87,7 @@ public class Fisica_Jugador : MonoBehaviour
     this.es_vulnerable = true;
     if (this.num_player == 1)
       Physics2D.IgnoreLayerCollision(10, 14, false);
-    else
+    else if (this.num_player == 2)
       Physics2D.IgnoreLayerCollision(11, 15, false);
   }
 

@@ -33,9 +33,9 @@ public class Fisica_Jugador : MonoBehaviour
 
   private void OnCollisionEnter2D(Collision2D col)
   {
-    if (col.gameObject.tag == "Coleccionable" && (Object) col.transform.parent != (Object) null)
+    if (col.gameObject.tag == "Coleccionable" && col.transform.parent != null)
     {
-      Object.Destroy((Object) col.transform.parent.gameObject);
+      Object.Destroy(col.transform.parent.gameObject);
       if (this.num_player == 1)
         Jugador_Control.puntaje_1 += 3;
       if (this.num_player == 2)
@@ -53,12 +53,12 @@ public class Fisica_Jugador : MonoBehaviour
     {
       if (this.num_player == 1)
       {
-        Object.Destroy((Object) this.gameObject);
+        Object.Destroy(this.gameObject);
         Generador_Malos.murio_jugador_1 = true;
       }
       if (this.num_player == 2)
       {
-        Object.Destroy((Object) this.gameObject);
+        Object.Destroy(this.gameObject);
         Generador_Malos.murio_jugador_2 = true;
       }
     }
@@ -102,30 +102,30 @@ public class Fisica_Jugador : MonoBehaviour
     else
     {
       this.anim.SetBool("Grounded", false);
-      if ((double) this.rigidbody2D.velocity.y < 0.0)
+      if (this.rigidbody2D.velocity.y < 0)
         this.anim.SetBool("Cayendo", true);
-      if ((double) this.rigidbody2D.velocity.y > 0.0)
+      if (this.rigidbody2D.velocity.y > 0)
         this.anim.SetBool("Salto", true);
     }
-    if ((double) this.rigidbody2D.velocity.x > 0.0 || (double) this.rigidbody2D.velocity.x < 0.0)
+    if (this.rigidbody2D.velocity.x > 0 || this.rigidbody2D.velocity.x < 0)
       this.anim.SetBool("Caminando", true);
     else
       this.anim.SetBool("Caminando", false);
     this.Flip();
-    if ((double) this.jugador.input_x > 0.0)
+    if (this.jugador.input_x > 0)
       this.direccion_h = 1f;
-    else if ((double) this.jugador.input_x < 0.0)
+    else if (this.jugador.input_x < 0)
       this.direccion_h = -1f;
     float x = this.transform.position.x;
     float y = this.transform.position.y;
     this.grounded = false;
     for (int index = 0; index < this.divisiones_en_x; ++index)
     {
-      float num1 = x - 0.4f + 0.4f * (float) index;
+      float num1 = x - 0.4f + 0.4f * index;
       float num2 = y - 1.2f;
       this.ray = new Ray2D(new Vector2(num1, num2), new Vector2(0.0f, -1f));
-      Debug.DrawRay((Vector3) this.ray.origin, (Vector3) (this.ray.direction * 0.25f));
-      if ((bool) Physics2D.Raycast(this.ray.origin, this.ray.direction, 0.25f, (int) this.layers))
+      Debug.DrawRay(this.ray.origin, this.ray.direction * 0.25f);
+      if (Physics2D.Raycast(this.ray.origin, this.ray.direction, 0.25f, this.layers))
         this.grounded = true;
     }
     this.stop = false;
@@ -134,32 +134,32 @@ public class Fisica_Jugador : MonoBehaviour
     {
       float num1 = this.direccion_h;
       float num2 = x + 1f * num1;
-      float num3 = y - 1f + 0.2f * (float) index;
+      float num3 = y - 1f + 0.2f * index;
       this.ray = new Ray2D(new Vector2(num2, num3), new Vector2(num1, 0.0f));
-      Debug.DrawRay((Vector3) this.ray.origin, (Vector3) (this.ray.direction * 0.2f));
-      if ((bool) Physics2D.Raycast(this.ray.origin, this.ray.direction, 0.2f, (int) this.layers))
+      Debug.DrawRay(this.ray.origin, this.ray.direction * 0.2f);
+      if (Physics2D.Raycast(this.ray.origin, this.ray.direction, 0.2f, this.layers))
       {
         this.wall_jump = this.grounded ? false : true;
-        this.colision_a_derecha = (double) Mathf.Sign(num1) > 0.0;
+        this.colision_a_derecha = Mathf.Sign(num1) > 0;
         this.stop = true;
       }
     }
     if (this.grounded || this.stop)
       return;
-    Vector3 velocity = (Vector3) this.rigidbody2D.velocity;
-    Vector3 origin = (Vector3) new Vector2(x + 0.4f * Mathf.Sign(velocity.x), y + 0.4f * Mathf.Sign(velocity.y));
-    this.ray = new Ray2D((Vector2) origin, (Vector2) velocity.normalized);
-    Debug.DrawRay((Vector3) this.ray.origin, (Vector3) (this.ray.direction * 0.1f));
-    if (!(bool) Physics2D.Raycast(this.ray.origin, this.ray.direction, 0.1f, (int) this.layers))
+    Vector3 velocity = this.rigidbody2D.velocity;
+    Vector3 origin = new Vector2(x + 0.4f * Mathf.Sign(velocity.x), y + 0.4f * Mathf.Sign(velocity.y));
+    this.ray = new Ray2D(origin, velocity.normalized);
+    Debug.DrawRay(this.ray.origin, this.ray.direction * 0.1f);
+    if (!Physics2D.Raycast(this.ray.origin, this.ray.direction, 0.1f, this.layers))
       return;
     this.grounded = true;
   }
 
   private void Flip()
   {
-    if ((double) this.direccion_h == 1.0)
-      this.transform.localScale = (Vector3) new Vector2(this.escala_inicial, this.transform.localScale.y);
+    if (this.direccion_h == 1)
+      this.transform.localScale = new Vector2(this.escala_inicial, this.transform.localScale.y);
     else
-      this.transform.localScale = (Vector3) new Vector2(-this.escala_inicial, this.transform.localScale.y);
+      this.transform.localScale = new Vector2(-this.escala_inicial, this.transform.localScale.y);
   }
 }

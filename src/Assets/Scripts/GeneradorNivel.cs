@@ -97,7 +97,7 @@ public class GeneradorNivel : MonoBehaviour
         char ch = this.nivel[index1][index2];
         if (ch.Equals('A'))
         {
-          GameObject gameObject = UnityEngine.Object.Instantiate((UnityEngine.Object) piso, new Vector3((float) ((double) x + (double) (index2 * piso.GetComponent<BoxCollider2D>().size.x) * (double) piso.transform.localScale.x), (float) ((double) y - (double) (index1 * piso.GetComponent<BoxCollider2D>().size.y) * (double) piso.transform.localScale.y), 0.0f), Quaternion.identity) as GameObject;
+          GameObject gameObject = UnityEngine.Object.Instantiate(piso, new Vector3(x + index2 * piso.GetComponent<BoxCollider2D>().size.x * piso.transform.localScale.x, y - index1 * piso.GetComponent<BoxCollider2D>().size.y * piso.transform.localScale.y, 0.0f), Quaternion.identity) as GameObject;
           switch (this.estilo_lvl)
           {
             case 0:

@@ -14,7 +14,7 @@ public class Generador_Malos : MonoBehaviour
 
   private void Update()
   {
-    if ((double) this.tiempo > (double) this.tiempo_generacion)
+    if (this.tiempo > this.tiempo_generacion)
     {
       this.tiempo = 0.0f;
       this.CrearChobi();
@@ -29,14 +29,14 @@ public class Generador_Malos : MonoBehaviour
     if (Generador_Malos.murio_jugador_1)
     {
       Generador_Malos.murio_jugador_1 = false;
-      GameObject gameObject = Object.Instantiate((Object) this.jug_1, (Vector3) new Vector2(this.transform.position.x + 10f, this.transform.position.y), Quaternion.identity) as GameObject;
+      GameObject gameObject = Object.Instantiate(this.jug_1, new Vector2(this.transform.position.x + 10f, this.transform.position.y), Quaternion.identity) as GameObject;
       GameObject.Find("Camera_P1").GetComponent<Seguimiento_Camara>().setTarget(gameObject.transform);
       gameObject.name = "Jugador1";
     }
     if (!Generador_Malos.murio_jugador_2)
       return;
     Generador_Malos.murio_jugador_2 = false;
-    GameObject gameObject1 = Object.Instantiate((Object) this.jug_2, (Vector3) new Vector2(this.transform.position.x + 10f, this.transform.position.y), Quaternion.identity) as GameObject;
+    GameObject gameObject1 = Object.Instantiate(this.jug_2, new Vector2(this.transform.position.x + 10f, this.transform.position.y), Quaternion.identity) as GameObject;
     GameObject.Find("Camera_P2").GetComponent<Seguimiento_Camara>().setTarget(gameObject1.transform);
     gameObject1.name = "Jugador2";
   }
@@ -49,8 +49,8 @@ public class Generador_Malos : MonoBehaviour
   private void CrearChobi()
   {
     ++this.contador_bichos;
-    Object.Instantiate((Object) this.malo, this.transform.position, Quaternion.identity);
-    if ((double) this.tiempo_generacion <= 2.0 || this.contador_bichos % 2 != 0)
+    Object.Instantiate(this.malo, this.transform.position, Quaternion.identity);
+    if (this.tiempo_generacion <= 2 || this.contador_bichos % 2 != 0)
       return;
     --this.tiempo_generacion;
   }

@@ -22,13 +22,13 @@ public class Generador_Power_ups : MonoBehaviour
     switch (Random.Range(1, 4))
     {
       case 1:
-        Object.Instantiate((Object) this.power_up, this.pto_rpw_1.position, Quaternion.identity);
+        Object.Instantiate(this.power_up, this.pto_rpw_1.position, Quaternion.identity);
         break;
       case 2:
-        Object.Instantiate((Object) this.power_up, this.pto_rpw_2.position, Quaternion.identity);
+        Object.Instantiate(this.power_up, this.pto_rpw_2.position, Quaternion.identity);
         break;
       case 3:
-        Object.Instantiate((Object) this.power_up, this.pto_rpw_3.position, Quaternion.identity);
+        Object.Instantiate(this.power_up, this.pto_rpw_3.position, Quaternion.identity);
         break;
     }
     yield return new WaitForSeconds(10f);

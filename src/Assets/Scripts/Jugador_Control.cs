@@ -59,29 +59,29 @@ public class Jugador_Control : MonoBehaviour
       return;
     for (int index = 0; index < 3; ++index)
     {
-      GameObject gameObject = Object.Instantiate((Object) this.hueso, this.transform.position, Quaternion.identity) as GameObject;
-      Vector3 vector3 = (Vector3) (index == 1 ? Vector2.right : (index == 2 ? Vector2.right * -1f : Vector2.zero));
+      GameObject gameObject = Object.Instantiate(this.hueso, this.transform.position, Quaternion.identity) as GameObject;
+      Vector3 vector3 = index == 1 ? Vector2.right : (index == 2 ? Vector2.right * -1f : Vector2.zero);
       gameObject.rigidbody2D.velocity = new Vector2(vector3.x * -2f, 10f);
       gameObject.rigidbody2D.AddTorque(10f);
     }
-    if (!(bool) ((Object) this.anim_salto_inst))
+    if (!this.anim_salto_inst)
       return;
-    Object.Destroy((Object) this.anim_salto_inst);
+    Object.Destroy(this.anim_salto_inst);
   }
 
   private void Update()
   {
     if (this.num_player == 1)
     {
-      Jugador_Control.puntaje_1 = (double) Jugador_Control.puntaje_1 < 0.0 ? 0 : Jugador_Control.puntaje_1;
-      this.texto.text = Jugador_Control.puntaje_1 < 10 ? "0" + (object) Jugador_Control.puntaje_1 + string.Empty : (object) Jugador_Control.puntaje_1 + string.Empty;
+      Jugador_Control.puntaje_1 = Jugador_Control.puntaje_1 < 0 ? 0 : Jugador_Control.puntaje_1;
+      this.texto.text = Jugador_Control.puntaje_1 < 10 ? "0" + Jugador_Control.puntaje_1 : Jugador_Control.puntaje_1.ToString();
       this.input_salto = Input.GetButtonDown("Jump1");
       this.input_disparo = Input.GetButtonDown("Disparo1");
     }
     if (this.num_player == 2)
     {
-      Jugador_Control.puntaje_2 = (double) Jugador_Control.puntaje_2 < 0.0 ? 0 : Jugador_Control.puntaje_2;
-      this.texto.text = Jugador_Control.puntaje_2 < 10 ? "0" + (object) Jugador_Control.puntaje_2 + string.Empty : (object) Jugador_Control.puntaje_2 + string.Empty;
+      Jugador_Control.puntaje_2 = Jugador_Control.puntaje_2 < 0 ? 0 : Jugador_Control.puntaje_2;
+      this.texto.text = Jugador_Control.puntaje_2 < 10 ? "0" + Jugador_Control.puntaje_2 : Jugador_Control.puntaje_2.ToString();
       this.input_salto = Input.GetButtonDown("Jump2");
       this.input_disparo = Input.GetButtonDown("Disparo2");
     }
@@ -94,7 +94,7 @@ public class Jugador_Control : MonoBehaviour
     }
     else
       this.input_x = 0.0f;
-    if ((double) this.input_x != 0.0 && !this.fisica.stop)
+    if (this.input_x != 0 && !this.fisica.stop)
       this.moverse = true;
     else
       this.moverse = false;
@@ -104,8 +104,8 @@ public class Jugador_Control : MonoBehaviour
       this.puede_hacer_wall_jump = true;
       if (this.input_salto)
       {
-        if (!(bool) ((Object) this.anim_salto_inst))
-          this.anim_salto_inst = Object.Instantiate((Object) this.anim_salto, (Vector3) new Vector2(this.transform.position.x, this.transform.position.y - 0.5f), Quaternion.identity) as GameObject;
+        if (!this.anim_salto_inst)
+          this.anim_salto_inst = Object.Instantiate(this.anim_salto, new Vector2(this.transform.position.x, this.transform.position.y - 0.5f), Quaternion.identity) as GameObject;
         this.Invoke("Borrar_Humo", 0.2f);
         this.saltando = true;
       }
@@ -124,14 +124,14 @@ public class Jugador_Control : MonoBehaviour
         this.Invoke("Volver_a_moverse", 0.5f);
       }
     }
-    if (!this.input_disparo || !(bool) ((Object) this.arma))
+    if (!this.input_disparo || !this.arma)
       return;
     this.disparando = true;
   }
 
   private void Borrar_Humo()
   {
-    Object.Destroy((Object) this.anim_salto_inst);
+    Object.Destroy(this.anim_salto_inst);
   }
 
   private void FixedUpdate()
@@ -139,8 +139,8 @@ public class Jugador_Control : MonoBehaviour
     if (this.disparando)
     {
       this.disparando = false;
-      Vector2 vector2 = (double) this.fisica.direccion_h == 1.0 ? Vector2.right : Vector2.right * -1f;
-      this.arma.Disparar(vector2, (Vector2) this.transform.FindChild("punto_disparo").transform.position);
+      Vector2 vector2 = this.fisica.direccion_h == 1 ? Vector2.right : Vector2.right * -1f;
+      this.arma.Disparar(vector2, this.transform.FindChild("punto_disparo").transform.position);
     }
     if (this.moverse && !this.fisica.stop)
     {

@@ -40,9 +40,9 @@ public class Fisica_Jugador : MonoBehaviour
         Jugador_Control.puntaje_1 += 3;
       if (this.num_player == 2)
         Jugador_Control.puntaje_2 += 3;
-      int modoDisparo = this.GetComponent<ControlArma>().modo_disparo;
+      int modo_anterior = this.GetComponent<ControlArma>().modo_disparo;
       this.GetComponent<ControlArma>().modo_disparo = Random.Range(1, 5);
-      if (this.GetComponent<ControlArma>().modo_disparo == modoDisparo)
+      if (this.GetComponent<ControlArma>().modo_disparo == modo_anterior)
         this.GetComponent<ControlArma>().modo_disparo = 1;
       this.GetComponent<ControlArma>().Asignar_Arma();
     }
@@ -121,9 +121,9 @@ public class Fisica_Jugador : MonoBehaviour
     this.grounded = false;
     for (int index = 0; index < this.divisiones_en_x; ++index)
     {
-      float num1 = x - 0.4f + 0.4f * index;
-      float num2 = y - 1.2f;
-      this.ray = new Ray2D(new Vector2(num1, num2), new Vector2(0.0f, -1f));
+      float origen_x = x - 0.4f + 0.4f * index;
+      float origen_y = y - 1.2f;
+      this.ray = new Ray2D(new Vector2(origen_x, origen_y), new Vector2(0.0f, -1f));
       Debug.DrawRay(this.ray.origin, this.ray.direction * 0.25f);
       if (Physics2D.Raycast(this.ray.origin, this.ray.direction, 0.25f, this.layers))
         this.grounded = true;
@@ -132,15 +132,15 @@ public class Fisica_Jugador : MonoBehaviour
     this.wall_jump = false;
     for (int index = 0; index < this.divisiones_en_y; ++index)
     {
-      float num1 = this.direccion_h;
-      float num2 = x + 1f * num1;
-      float num3 = y - 1f + 0.2f * index;
-      this.ray = new Ray2D(new Vector2(num2, num3), new Vector2(num1, 0.0f));
+      float direccion = this.direccion_h;
+      float origen_x = x + 1f * direccion;
+      float origen_y = y - 1f + 0.2f * index;
+      this.ray = new Ray2D(new Vector2(origen_x, origen_y), new Vector2(direccion, 0.0f));
       Debug.DrawRay(this.ray.origin, this.ray.direction * 0.2f);
       if (Physics2D.Raycast(this.ray.origin, this.ray.direction, 0.2f, this.layers))
       {
         this.wall_jump = this.grounded ? false : true;
-        this.colision_a_derecha = Mathf.Sign(num1) > 0;
+        this.colision_a_derecha = Mathf.Sign(direccion) > 0;
         this.stop = true;
       }
     }

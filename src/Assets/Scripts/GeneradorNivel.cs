@@ -30,8 +30,8 @@ public class GeneradorNivel : MonoBehaviour
 
   private void Start()
   {
-    int num = UnityEngine.Random.Range(1, 4);
-    switch (num)
+    int estilo_fondos = UnityEngine.Random.Range(1, 4);
+    switch (estilo_fondos)
     {
       case 1:
         GameObject.Find("Fondo_1_1").gameObject.GetComponent<SpriteRenderer>().sprite = this.estilo_1_fondo_1;
@@ -90,27 +90,27 @@ public class GeneradorNivel : MonoBehaviour
     float x = this.puntoInicial.position.x;
     float y = this.puntoInicial.position.y;
     this.nivel = this.ElegirNivel();
-    for (int index1 = 0; index1 < this.cantidadFilas; ++index1)
+    for (int fila = 0; fila < this.cantidadFilas; ++fila)
     {
-      for (int index2 = 0; index2 < this.cantidadColumnas; ++index2)
+      for (int columna = 0; columna < this.cantidadColumnas; ++columna)
       {
-        char ch = this.nivel[index1][index2];
+        char ch = this.nivel[fila][columna];
         if (ch.Equals('A'))
         {
-          GameObject gameObject = UnityEngine.Object.Instantiate(piso, new Vector3(x + index2 * piso.GetComponent<BoxCollider2D>().size.x * piso.transform.localScale.x, y - index1 * piso.GetComponent<BoxCollider2D>().size.y * piso.transform.localScale.y, 0.0f), Quaternion.identity) as GameObject;
+          GameObject baldosa = UnityEngine.Object.Instantiate(piso, new Vector3(x + columna * piso.GetComponent<BoxCollider2D>().size.x * piso.transform.localScale.x, y - fila * piso.GetComponent<BoxCollider2D>().size.y * piso.transform.localScale.y, 0.0f), Quaternion.identity) as GameObject;
           switch (this.estilo_lvl)
           {
             case 0:
-              gameObject.GetComponent<SpriteRenderer>().sprite = this.sprite_1;
+              baldosa.GetComponent<SpriteRenderer>().sprite = this.sprite_1;
               break;
             case 1:
-              gameObject.GetComponent<SpriteRenderer>().sprite = this.sprite_2;
+              baldosa.GetComponent<SpriteRenderer>().sprite = this.sprite_2;
               break;
             case 2:
-              gameObject.GetComponent<SpriteRenderer>().sprite = this.sprite_3;
+              baldosa.GetComponent<SpriteRenderer>().sprite = this.sprite_3;
               break;
             case 3:
-              gameObject.GetComponent<SpriteRenderer>().sprite = this.sprite_4;
+              baldosa.GetComponent<SpriteRenderer>().sprite = this.sprite_4;
               break;
           }
         }

@@ -29,16 +29,16 @@ public class Generador_Malos : MonoBehaviour
     if (Generador_Malos.murio_jugador_1)
     {
       Generador_Malos.murio_jugador_1 = false;
-      GameObject gameObject = Object.Instantiate(this.jug_1, new Vector2(this.transform.position.x + 10f, this.transform.position.y), Quaternion.identity) as GameObject;
-      GameObject.Find("Camera_P1").GetComponent<Seguimiento_Camara>().setTarget(gameObject.transform);
-      gameObject.name = "Jugador1";
+      GameObject jugador_1 = Object.Instantiate(this.jug_1, new Vector2(this.transform.position.x + 10f, this.transform.position.y), Quaternion.identity) as GameObject;
+      GameObject.Find("Camera_P1").GetComponent<Seguimiento_Camara>().setTarget(jugador_1.transform);
+      jugador_1.name = "Jugador1";
     }
     if (!Generador_Malos.murio_jugador_2)
       return;
     Generador_Malos.murio_jugador_2 = false;
-    GameObject gameObject1 = Object.Instantiate(this.jug_2, new Vector2(this.transform.position.x + 10f, this.transform.position.y), Quaternion.identity) as GameObject;
-    GameObject.Find("Camera_P2").GetComponent<Seguimiento_Camara>().setTarget(gameObject1.transform);
-    gameObject1.name = "Jugador2";
+    GameObject jugador_2 = Object.Instantiate(this.jug_2, new Vector2(this.transform.position.x + 10f, this.transform.position.y), Quaternion.identity) as GameObject;
+    GameObject.Find("Camera_P2").GetComponent<Seguimiento_Camara>().setTarget(jugador_2.transform);
+    jugador_2.name = "Jugador2";
   }
 
   private void FixedUpdate()

@@ -59,10 +59,10 @@ public class Jugador_Control : MonoBehaviour
       return;
     for (int index = 0; index < 3; ++index)
     {
-      GameObject gameObject = Object.Instantiate(this.hueso, this.transform.position, Quaternion.identity) as GameObject;
-      Vector3 vector3 = index == 1 ? Vector2.right : (index == 2 ? Vector2.right * -1f : Vector2.zero);
-      gameObject.rigidbody2D.velocity = new Vector2(vector3.x * -2f, 10f);
-      gameObject.rigidbody2D.AddTorque(10f);
+      GameObject hueso_inst = Object.Instantiate(this.hueso, this.transform.position, Quaternion.identity) as GameObject;
+      Vector3 direccion = index == 1 ? Vector2.right : (index == 2 ? Vector2.right * -1f : Vector2.zero);
+      hueso_inst.rigidbody2D.velocity = new Vector2(direccion.x * -2f, 10f);
+      hueso_inst.rigidbody2D.AddTorque(10f);
     }
     if (!this.anim_salto_inst)
       return;
@@ -139,8 +139,8 @@ public class Jugador_Control : MonoBehaviour
     if (this.disparando)
     {
       this.disparando = false;
-      Vector2 vector2 = this.fisica.direccion_h == 1 ? Vector2.right : Vector2.right * -1f;
-      this.arma.Disparar(vector2, this.transform.FindChild("punto_disparo").transform.position);
+      Vector2 direccion = this.fisica.direccion_h == 1 ? Vector2.right : Vector2.right * -1f;
+      this.arma.Disparar(direccion, this.transform.FindChild("punto_disparo").transform.position);
     }
     if (this.moverse && !this.fisica.stop)
     {

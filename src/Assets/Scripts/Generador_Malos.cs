@@ -17,7 +17,7 @@ public class Generador_Malos : MonoBehaviour
     if (this.tiempo > this.tiempo_generacion)
     {
       this.tiempo = 0.0f;
-      this.CrearChobi();
+      this.CrearBicho();
     }
     if (!Generador_Malos.murio_jugador_1 && !Generador_Malos.murio_jugador_2)
       return;
@@ -46,7 +46,7 @@ public class Generador_Malos : MonoBehaviour
     this.tiempo += Time.deltaTime;
   }
 
-  private void CrearChobi()
+  private void CrearBicho()
   {
     ++this.contador_bichos;
     Object.Instantiate(this.malo, this.transform.position, Quaternion.identity);
